@@ -4,7 +4,6 @@ using System.Web.Http;
 using System.Web.Security;
 using System.Web.SessionState;
 using System.Web.UI;
-using System.Web.Optimization;
 
 namespace WebApplication1
 {

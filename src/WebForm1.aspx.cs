@@ -7,7 +7,6 @@ using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using Telerik.Web.UI;
-using Telerik.Reporting;
 using System.Net.Http;
 using System.Net.Http.Headers;
 using System.Drawing;

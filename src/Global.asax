@@ -1,0 +1,1 @@
+<%@ Application Inherits="WebApplication1.Global" %>

@@ -1,0 +1,35 @@
+<%@ Page Language="C#" AutoEventWireup="true" CodeBehind="WebForm1.aspx.cs" Inherits="WebApplication1.WebForm1" %>
+<%@ Register TagPrefix="telerik" Namespace="Telerik.Web.UI" Assembly="Telerik.Web.UI" %>
+<!DOCTYPE html>
+<html>
+<head runat="server">
+    <title>Employees</title>
+</head>
+<body>
+    <form id="form1" runat="server">
+        <asp:ScriptManager ID="eddd" runat="server" />
+        <telerik:RadCodeBlock ID="RadCodeBlock1" runat="server">
+        </telerik:RadCodeBlock>
+        <telerik:RadClientExportManager ID="RadClientExportManager1" runat="server" />
+        <telerik:RadAjaxPanel ID="radajaxpanel2" runat="server">
+            <telerik:RadGrid ID="RadGrid1" runat="server" OnNeedDataSource="RadGrid1_NeedDataSource" OnItemDataBound="RadGrid1_ItemDataBound" OnItemCommand="RadGrid1_ItemCommand">
+                <MasterTableView>
+                    <Columns>
+                        <telerik:GridTemplateColumn UniqueName="ChartColumn">
+                            <ItemTemplate>
+                                <telerik:RadHtmlChart ID="RadHtmlChart1" runat="server">
+                                    <PlotArea>
+                                        <Series>
+                                            <telerik:ColumnSeries DataFieldY="perfPct" />
+                                        </Series>
+                                    </PlotArea>
+                                </telerik:RadHtmlChart>
+                            </ItemTemplate>
+                        </telerik:GridTemplateColumn>
+                    </Columns>
+                </MasterTableView>
+            </telerik:RadGrid>
+        </telerik:RadAjaxPanel>
+    </form>
+</body>
+</html>

@@ -1,0 +1,138 @@
+// Stand-in for Telerik UI for ASP.NET AJAX (Telerik.Web.UI): only the members WebApplication1 uses.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Data;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+
+namespace Telerik.Web.UI
+{
+    public class RadCodeBlock : PlaceHolder
+    {
+    }
+
+    public class RadAjaxPanel : Panel
+    {
+    }
+
+    public class ImageSettings
+    {
+        public string ProxyURL { get; set; }
+    }
+
+    public class RadClientExportManager : Control
+    {
+        public ImageSettings ImageSettings { get; } = new ImageSettings();
+    }
+
+    [ParseChildren(true)]
+    public class GridTemplateColumn
+    {
+        public string UniqueName { get; set; }
+
+        [TemplateContainer(typeof(GridDataItem))]
+        public ITemplate ItemTemplate { get; set; }
+    }
+
+    public class GridTableView
+    {
+        public List<GridTemplateColumn> Columns { get; } = new List<GridTemplateColumn>();
+        public List<GridDataItem> Items { get; } = new List<GridDataItem>();
+    }
+
+    public class GridDataItem : TableRow, INamingContainer
+    {
+        public TableCell this[string uniqueName] => (TableCell)FindControl(uniqueName);
+    }
+
+    public class GridItemEventArgs : EventArgs
+    {
+        public GridDataItem Item { get; set; }
+    }
+
+    public class GridNeedDataSourceEventArgs : EventArgs
+    {
+    }
+
+    public class GridCommandEventArgs : EventArgs
+    {
+        public string CommandName { get; set; }
+    }
+
+    [ParseChildren(true)]
+    public class RadGrid : Table, INamingContainer, IPostBackEventHandler
+    {
+        public object DataSource { get; set; }
+        [PersistenceMode(PersistenceMode.InnerProperty)]
+        public GridTableView MasterTableView { get; } = new GridTableView();
+        public event EventHandler<GridNeedDataSourceEventArgs> NeedDataSource;
+        public event EventHandler<GridItemEventArgs> ItemDataBound;
+        public event EventHandler<GridCommandEventArgs> ItemCommand;
+
+        protected override void OnLoad(EventArgs e)
+        {
+            base.OnLoad(e);
+            NeedDataSource?.Invoke(this, new GridNeedDataSourceEventArgs());
+            foreach (DataRowView row in ((DataTable)DataSource).DefaultView)
+            {
+                var item = new GridDataItem();
+                Rows.Add(item);
+                MasterTableView.Items.Add(item);
+                foreach (DataColumn column in row.Row.Table.Columns)
+                {
+                    item.Cells.Add(new TableCell { ID = column.ColumnName, Text = row[column.ColumnName].ToString() });
+                }
+                foreach (var column in MasterTableView.Columns)
+                {
+                    var cell = new TableCell { ID = column.UniqueName };
+                    item.Cells.Add(cell);
+                    column.ItemTemplate.InstantiateIn(cell);
+                }
+                ItemDataBound?.Invoke(this, new GridItemEventArgs { Item = item });
+            }
+        }
+
+        void IPostBackEventHandler.RaisePostBackEvent(string eventArgument)
+        {
+            ItemCommand?.Invoke(this, new GridCommandEventArgs { CommandName = eventArgument });
+        }
+    }
+
+    public class ColumnSeries
+    {
+        public string DataFieldY { get; set; }
+    }
+
+    public class PlotArea
+    {
+        public List<ColumnSeries> Series { get; } = new List<ColumnSeries>();
+    }
+
+    [ParseChildren(true)]
+    public class RadHtmlChart : WebControl
+    {
+        List<double> values = new List<double>();
+        public object DataSource { get; set; }
+        [PersistenceMode(PersistenceMode.InnerProperty)]
+        public PlotArea PlotArea { get; } = new PlotArea();
+
+        public override void DataBind()
+        {
+            foreach (var row in (IEnumerable)DataSource)
+            {
+                values.Add(Convert.ToDouble(DataBinder.Eval(row, PlotArea.Series[0].DataFieldY)));
+            }
+        }
+
+        protected override void Render(HtmlTextWriter writer)
+        {
+            writer.Write("<div class=\"RadHtmlChart\" id=\"{0}\"><svg xmlns=\"http://www.w3.org/2000/svg\" width=\"{1}\" height=\"100\">", ClientID, values.Count * 20);
+            for (int i = 0; i < values.Count; i++)
+            {
+                writer.Write("<rect x=\"{0}\" y=\"{1}\" width=\"16\" height=\"{2}\" fill=\"#4f81bd\"/>", i * 20 + 2, 100 - values[i], values[i]);
+            }
+            writer.Write("</svg></div>");
+        }
+    }
+}
