@@ -10,6 +10,11 @@ namespace Telerik.Web.UI
 {
     public class RadCodeBlock : PlaceHolder
     {
+        // Writes a client component that $find finds under the control's ClientID.
+        internal static void WriteComponent(HtmlTextWriter writer, Control control, string members)
+        {
+            writer.Write("<script>var c = Object.assign(new Sys.Component(), " + members + "); c.set_id('" + control.ClientID + "'); Sys.Application.addComponent(c);</script>");
+        }
     }
 
     public class RadAjaxPanel : Panel
@@ -24,6 +29,23 @@ namespace Telerik.Web.UI
     public class RadClientExportManager : Control
     {
         public ImageSettings ImageSettings { get; } = new ImageSettings();
+
+        protected override void Render(HtmlTextWriter writer)
+        {
+            RadCodeBlock.WriteComponent(writer, this, @"{ exportImage: function (element, options) {
+    var image = new Image(), svg = element.querySelector('svg');
+    return new Promise(function (loaded) { image.onload = loaded; image.src = 'data:image/svg+xml,' + encodeURIComponent(svg.outerHTML); }).then(function () {
+        var canvas = document.createElement('canvas'), context = canvas.getContext('2d');
+        canvas.width = image.width;
+        canvas.height = image.height;
+        context.fillStyle = 'white';
+        context.fillRect(0, 0, canvas.width, canvas.height);
+        context.drawImage(image, 0, 0);
+        var body = new URLSearchParams({ contentType: 'image/png', base64: canvas.toDataURL('image/png').split(',')[1], fileName: options.fileName });
+        return fetch('" + ImageSettings.ProxyURL + @"', { method: 'POST', body: body });
+    });
+} }");
+        }
     }
 
     [ParseChildren(true)]
@@ -91,6 +113,12 @@ namespace Telerik.Web.UI
                 }
                 ItemDataBound?.Invoke(this, new GridItemEventArgs { Item = item });
             }
+        }
+
+        protected override void Render(HtmlTextWriter writer)
+        {
+            base.Render(writer);
+            RadCodeBlock.WriteComponent(writer, this, "{ get_masterTableView: function () { return { exportToPdf: function () { " + Page.ClientScript.GetPostBackEventReference(this, "ExportToPdf") + "; } }; } }");
         }
 
         void IPostBackEventHandler.RaisePostBackEvent(string eventArgument)
