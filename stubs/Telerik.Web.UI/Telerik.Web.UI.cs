@@ -3,8 +3,13 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Data;
+using System.IO;
+using System.Linq;
 using System.Web.UI;
 using System.Web.UI.WebControls;
+using PdfSharp.Drawing;
+using PdfSharp.Fonts;
+using PdfSharp.Pdf;
 
 namespace Telerik.Web.UI
 {
@@ -68,6 +73,12 @@ namespace Telerik.Web.UI
         public TableCell this[string uniqueName] => (TableCell)FindControl(uniqueName);
     }
 
+    class FontResolver : IFontResolver
+    {
+        public FontResolverInfo ResolveTypeface(string familyName, bool isBold, bool isItalic) => new FontResolverInfo("DejaVuSans");
+        public byte[] GetFont(string faceName) => File.ReadAllBytes("/usr/share/fonts/truetype/dejavu/DejaVuSans.ttf");
+    }
+
     public class GridItemEventArgs : EventArgs
     {
         public GridDataItem Item { get; set; }
@@ -91,6 +102,11 @@ namespace Telerik.Web.UI
         public event EventHandler<GridNeedDataSourceEventArgs> NeedDataSource;
         public event EventHandler<GridItemEventArgs> ItemDataBound;
         public event EventHandler<GridCommandEventArgs> ItemCommand;
+
+        static RadGrid()
+        {
+            GlobalFontSettings.FontResolver = new FontResolver();
+        }
 
         protected override void OnLoad(EventArgs e)
         {
@@ -124,6 +140,38 @@ namespace Telerik.Web.UI
         void IPostBackEventHandler.RaisePostBackEvent(string eventArgument)
         {
             ItemCommand?.Invoke(this, new GridCommandEventArgs { CommandName = eventArgument });
+            if (eventArgument == "ExportToPdf")
+            {
+                var document = new PdfDocument();
+                var graphics = XGraphics.FromPdfPage(document.AddPage());
+                var font = new XFont("DejaVu Sans", 8);
+                double y = 20;
+                foreach (var item in MasterTableView.Items)
+                {
+                    double x = 20;
+                    foreach (TableCell cell in item.Cells)
+                    {
+                        var image = cell.Controls.OfType<Image>().FirstOrDefault();
+                        if (image != null)
+                        {
+                            graphics.DrawImage(XImage.FromFile(Page.MapPath(image.ImageUrl)), x, y, 100, 100);
+                        }
+                        else
+                        {
+                            graphics.DrawString(cell.Text, font, XBrushes.Black, x, y + 10);
+                        }
+                        x += 40;
+                    }
+                    y += 110;
+                }
+                var stream = new MemoryStream();
+                document.Save(stream);
+                Page.Response.Clear();
+                Page.Response.ContentType = "application/pdf";
+                Page.Response.AddHeader("Content-Disposition", "attachment; filename=RadGridExport.pdf");
+                Page.Response.BinaryWrite(stream.ToArray());
+                Page.Response.End();
+            }
         }
     }
 
