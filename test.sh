@@ -5,6 +5,7 @@ URL=http://127.0.0.1:18080 PAGE=$(mktemp) PASS=0 FAIL=0
 PNG=iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAIAAACQd1PeAAAADElEQVR4nGP4//8/AAX+Av4N70a4AAAAAElFTkSuQmCC
 set -m
 PORT=18080 FCGI=19000 ./start.sh > /dev/null 2>&1 &
+disown
 trap "kill -- -$!; rm -f $PAGE* src/files/test-*.png" EXIT
 check()
 {
