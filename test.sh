@@ -25,7 +25,7 @@ check "proxy refuses a .txt and an empty name" '[ $(post test-a.txt) = 400 ] && 
 check "proxy keeps a name with folders in src/files" '[ $(post ../x/test-b.png) = 200 ] && [ -f src/files/test-b.png ]'
 content()
 {
-    python3 -c "import re, sys, zlib; print(zlib.decompressobj().decompress(re.search(b'stream\r?\n(.*?)endstream', open(sys.argv[1], 'rb').read(), re.S).group(1)).decode())" $1
+    python3 -c "import re, sys, zlib; print(zlib.decompressobj().decompress(re.search(b'stream\r?\n(.*?)endstream', open(sys.argv[1], 'rb').read(), re.S).group(1)).decode())" $1 2> /dev/null
 }
 for id in $(grep -o "RadGrid1_ctl0._RadHtmlChart1" $PAGE); do post $id.png > /dev/null; done
 curl -s -D $PAGE.h -o $PAGE.pdf -d __EVENTTARGET=RadGrid1 -d __EVENTARGUMENT=ExportToPdf --data-urlencode __VIEWSTATE=$(sed -n 's/.*id="__VIEWSTATE" value="\([^"]*\)".*/\1/p' $PAGE) $URL/WebForm1.aspx
