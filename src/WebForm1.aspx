@@ -7,7 +7,7 @@
 </head>
 <body>
     <form id="form1" runat="server">
-        <asp:ScriptManager ID="eddd" runat="server" />
+        <asp:ScriptManager ID="ScriptManager1" runat="server" />
         <telerik:RadCodeBlock ID="RadCodeBlock1" runat="server">
             <script>
                 function exportCharts()

@@ -4,7 +4,7 @@ namespace WebApplication1
     {
         protected global::System.Web.UI.HtmlControls.HtmlForm form1;
 
-        protected global::System.Web.UI.ScriptManager eddd;
+        protected global::System.Web.UI.ScriptManager ScriptManager1;
 
         protected global::Telerik.Web.UI.RadCodeBlock RadCodeBlock1;
 
