@@ -21,7 +21,7 @@ namespace WebApplication1.Controllers
                 return new HttpResponseMessage { StatusCode = HttpStatusCode.BadRequest };
             }
             var bytes = Convert.FromBase64String(base64);
-            System.IO.File.WriteAllBytes(HostingEnvironment.MapPath("~/files") + "\\" + fileName, Convert.FromBase64String(base64));
+            System.IO.File.WriteAllBytes(HostingEnvironment.MapPath("~/files") + "\\" + fileName, bytes);
             return new HttpResponseMessage { StatusCode = HttpStatusCode.OK };
         }
     }
