@@ -110,8 +110,7 @@ namespace WebApplication1
             if (e.Item is Telerik.Web.UI.GridDataItem)
             {
                 ColorConverter converter = new ColorConverter();
-                Color color = System.Drawing.Color.White;
-                color = (Color)converter.ConvertFromString("#e7e7e7");
+                Color color = (Color)converter.ConvertFromString("#e7e7e7");
                 GridDataItem dataItem = (GridDataItem)e.Item;
                 foreach (TableCell cell in dataItem.Cells)
                 {
@@ -119,10 +118,10 @@ namespace WebApplication1
                     cell.BorderWidth = Unit.Pixel(1);
                 }
                 // group charts
-                RadHtmlChart chart = (((GridDataItem)e.Item)["ChartColumn"].FindControl("RadHtmlChart1") as RadHtmlChart);
+                RadHtmlChart chart = dataItem["ChartColumn"].FindControl("RadHtmlChart1") as RadHtmlChart;
                 DataTable sourceTable = GetData1();
                 DataView dv = new DataView(sourceTable);
-                dv.RowFilter = "prowid=" + ((GridDataItem)e.Item)["rowid"].Text;
+                dv.RowFilter = "prowid=" + dataItem["rowid"].Text;
                 chart.DataSource = dv;
                 chart.DataBind();
             }
