@@ -94,13 +94,11 @@ namespace WebApplication1
             {
                 foreach (GridDataItem item in RadGrid1.MasterTableView.Items)
                 {
-                    {
-                        var control = item.FindControl("RadHtmlChart1");
-                        var parent = control.Parent;
-                        var file = new System.Web.UI.WebControls.Image() { ImageUrl = "~/files/" + control.ClientID + ".png" };
-                        parent.Controls.Clear();
-                        parent.Controls.Add(file);
-                    }
+                    var control = item.FindControl("RadHtmlChart1");
+                    var parent = control.Parent;
+                    var file = new System.Web.UI.WebControls.Image() { ImageUrl = "~/files/" + control.ClientID + ".png" };
+                    parent.Controls.Clear();
+                    parent.Controls.Add(file);
                 }
             }
         }
