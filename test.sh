@@ -29,7 +29,8 @@ content()
 }
 for id in $(grep -o "RadGrid1_ctl0._RadHtmlChart1" $PAGE); do post $id.png > /dev/null; done
 curl -s -D $PAGE.h -o $PAGE.pdf -d __EVENTTARGET=RadGrid1 -d __EVENTARGUMENT=ExportToPdf --data-urlencode __VIEWSTATE=$(sed -n 's/.*id="__VIEWSTATE" value="\([^"]*\)".*/\1/p' $PAGE) $URL/WebForm1.aspx
-check "ExportToPdf answers the grid as a PDF: cell texts, one image a row" 'grep -qi "^content-type: application/pdf" $PAGE.h && [ "$(head -c4 $PAGE.pdf)" = %PDF ] && [ $(content $PAGE.pdf | grep -c " Do") = 6 ] && content $PAGE.pdf | grep -q "(Arun) Tj"'
+content $PAGE.pdf > $PAGE.c
+check "ExportToPdf answers the grid as a PDF: cell texts, one image a row" 'grep -qi "^content-type: application/pdf" $PAGE.h && [ "$(head -c4 $PAGE.pdf)" = %PDF ] && [ $(grep -c " Do" $PAGE.c) = 6 ] && grep -q "(Arun) Tj" $PAGE.c'
 
 echo "$PASS passed, $FAIL failed"
 [ $FAIL = 0 ]
